@@ -1,0 +1,99 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+
+using static Telbetec.FiscalPrinterComm.FiscalPrinter;
+
+namespace Telbetec.FiscalPrinterComm
+{
+    /// <summary>
+    /// Class with registered document details. 
+    /// Case when registration status is equal to <see cref="ServerRegistrationStatus.Registered"/> is meant.
+    /// </summary>
+    public sealed class EFoxRegisteredReceiptInfo : RegisteredDocumentInfo
+    {
+        private EFoxRegisteredReceiptInfo(DateTime? createdDateTime, int monthlyNumber, ServerRegistrationStatus registrationStatus, string uid, string okp, string pkp, int serverErrorCode, string serverErrorMessage)
+            : base(createdDateTime, registrationStatus, serverErrorCode, serverErrorMessage)
+        {
+            this.MonthlyNumber = monthlyNumber;
+            this.Okp = okp;
+            this.Pkp = pkp;
+            this.Uid = uid;
+        }
+
+        /// <summary>
+        /// Gets the monthly number of receipt.
+        /// </summary>
+        /// <value>The monthly number of receipt.</value>
+        public int MonthlyNumber
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Gets the code of Unified system of tax administration re-registration.
+        /// </summary>
+        /// <value>The code of Unified system of tax administration re-registration.</value>
+        [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Okp", Justification = "national shortcut")]
+        public string Okp
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Gets the code of Fiscal server first registration.
+        /// </summary>
+        /// <value>The code of Fiscal server first registration.</value>
+        [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Pkp", Justification = "national shortcut")]
+        public string Pkp
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Gets the unique code of receipt identification.
+        /// </summary>
+        /// <value>The unique code of receipt identification.</value>
+        [SuppressMessage("Microsoft.Naming", "CA1704:IdentifiersShouldBeSpelledCorrectly", MessageId = "Uid", Justification = "shortcut")]
+        public string Uid
+        {
+            get;
+        }
+
+        /// <summary>
+        /// Returns false when the response is empty. Otherwise it always produces an object, even
+        /// when some fields are missing.
+        /// </summary>
+        internal static bool TryParse(string response, out EFoxRegisteredReceiptInfo info)
+        {
+            if (string.IsNullOrEmpty(response))
+            {
+                info = null;
+                return false;
+            }
+
+            var num = 0;
+            var values = response.Split(new char[]
+            {
+                '\t'
+            });
+            // The first three fields are read by direct indexing, so a response with fewer than
+            // three fields throws IndexOutOfRangeException instead of returning false.
+            DateTime? createdDateTime = VariantParse.TryParseDateTime(values[num++], DateTimeFormat);
+            // Unparseable numbers fall back to 0 and do not affect the returned success value.
+            int monthlyNumber = VariantParse.TryParseInt(values[num++], 0);
+            var registrationStatus = (ServerRegistrationStatus)VariantParse.TryParseInt(values[num++], 0);
+            // Non-short-circuit & runs all three lookups, so every out variable is assigned even
+            // when an earlier field is missing.
+            bool success = 
+            VariantParse.TryGetValueFromArray(values, num++, out string uid) 
+            & VariantParse.TryGetValueFromArray(values, num++, out string okp) 
+            & VariantParse.TryGetValueFromArray(values, num++, out string pkp);
+            // This is also a direct index, so a response shorter than seven fields throws here
+            // rather than failing softly.
+            int serverErrorCode = VariantParse.TryParseInt(values[num++], 0);
+            success &= VariantParse.TryGetValueFromArray(values, num, out string serverErrorMessage);
+            info = new EFoxRegisteredReceiptInfo(createdDateTime, monthlyNumber, registrationStatus, uid, okp, pkp, serverErrorCode, serverErrorMessage);
+            return success;
+        }
+    }
+}
