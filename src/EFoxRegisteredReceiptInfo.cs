@@ -76,21 +76,22 @@ namespace Telbetec.FiscalPrinterComm
             {
                 '\t'
             });
-            // The first three fields are read by direct indexing, so a response with fewer than
-            // three fields throws IndexOutOfRangeException instead of returning false.
-            DateTime? createdDateTime = VariantParse.TryParseDateTime(values[num++], DateTimeFormat);
+            // A missing field gives false; the fields that are there are still read.
+            bool success = VariantParse.TryGetValueFromArray(values, num++, out string created)
+            & VariantParse.TryGetValueFromArray(values, num++, out string monthly)
+            & VariantParse.TryGetValueFromArray(values, num++, out string status);
+            DateTime? createdDateTime = VariantParse.TryParseDateTime(created, DateTimeFormat);
             // Unparseable numbers fall back to 0 and do not affect the returned success value.
-            int monthlyNumber = VariantParse.TryParseInt(values[num++], 0);
-            var registrationStatus = (ServerRegistrationStatus)VariantParse.TryParseInt(values[num++], 0);
+            int monthlyNumber = VariantParse.TryParseInt(monthly, 0);
+            var registrationStatus = (ServerRegistrationStatus)VariantParse.TryParseInt(status, 0);
             // Non-short-circuit & runs all three lookups, so every out variable is assigned even
             // when an earlier field is missing.
-            bool success = 
+            success &= 
             VariantParse.TryGetValueFromArray(values, num++, out string uid) 
             & VariantParse.TryGetValueFromArray(values, num++, out string okp) 
             & VariantParse.TryGetValueFromArray(values, num++, out string pkp);
-            // This is also a direct index, so a response shorter than seven fields throws here
-            // rather than failing softly.
-            int serverErrorCode = VariantParse.TryParseInt(values[num++], 0);
+            success &= VariantParse.TryGetValueFromArray(values, num++, out string errorCode);
+            int serverErrorCode = VariantParse.TryParseInt(errorCode, 0);
             success &= VariantParse.TryGetValueFromArray(values, num, out string serverErrorMessage);
             info = new EFoxRegisteredReceiptInfo(createdDateTime, monthlyNumber, registrationStatus, uid, okp, pkp, serverErrorCode, serverErrorMessage);
             return success;

@@ -230,7 +230,8 @@ namespace Telbetec.FiscalPrinterComm
         TravelAgency = 3,
         PreOwned = 4,
         Artistic = 5,
-        AntiqueCollectible = 6
+        AntiqueCollectible = 6,
+        Beer = 7
     }
 
     /// <remarks>There is no 'type' with zero value</remarks>
