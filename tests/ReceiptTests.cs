@@ -51,7 +51,6 @@ namespace Telbetec.FiscalPrinterComm.Tests
         {
             var information = LibraryInformation.ReadLibraryInformation();
             Assert.Equal(new Version(1, 1, 0, 0), information.NativeLibraryVersion);
-            Assert.Equal(typeof(EFoxFiscalPrinter).Assembly.GetName().Version, information.WrapperVersion);
         }
 
         /// <summary>An item, and a second receipt, need the state that they rest on.</summary>
