@@ -12,6 +12,7 @@
 
 #define EXPORT __attribute__((visibility("default")))
 #define MAX_HANDLES 64
+#define DATE_FORMAT "%d%m%Y%H%M%S"
 #define CALL(handle, result) (connected(handle) ? record(handle, (result)) : NOT_CONNECTED)
 
 enum { NOT_CONNECTED = 1, INVALID_PARAMETER, NO_RECEIPT, RECEIPT_OPEN, WRONG_TOTAL, UNKNOWN_COMMAND, NO_DATA };
@@ -42,7 +43,7 @@ static const int battery_days = 120, battery_limit = 30;
 
 static int open_handles[MAX_HANDLES + 1], last_errors[MAX_HANDLES + 1];
 static char response[1024], transaction_id[65];
-static int vat_rates[9], vat_set[9];
+static int vat_rates[9] = { -1, -1, -1, -1, -1, -1, -1, -1, -1 }; /* hundredths of a percent; -1: no rate */
 static int receipt_open, receipt_total, receipt_paid, transaction_state = STATE_UNKNOWN;
 static int counts[3][NUMBERS], sums[3][NUMBERS];
 static int daily_total, receipt_count, monthly_number, last_total, last_change;
@@ -149,7 +150,7 @@ static int all_digits(const char *text)
 
 static int vat_valid(int vat_id)
 {
-    return vat_id >= 1 && vat_id <= 8 && vat_set[vat_id];
+    return vat_id >= 1 && vat_id <= 8 && vat_rates[vat_id] >= 0;
 }
 
 static void grow(int counter, int totalizer, int amount)
@@ -338,7 +339,7 @@ static int query(const char *name, char **fields, int count)
         time_t dates[] = { 0, 0, last_report, reset_time, now, 0, start_of_day, last_receipt };
         if (numbers && (first == 2 || first == 3 || first == 4 || first == 6 || first == 7))
         {
-            reply("%s", date_text(dates[first], "%d%m%Y%H%M%S", text));
+            reply("%s", date_text(dates[first], DATE_FORMAT, text));
             return 0;
         }
     }
@@ -401,7 +402,6 @@ static int command(const char *name, char **fields, int count)
         }
 
         vat_rates[first] = second;
-        vat_set[first] = 1;
         return 0;
     }
 
@@ -455,7 +455,7 @@ static int command(const char *name, char **fields, int count)
 
     if (!strcmp(name, "GETLASTRECEIPT") || !strcmp(name, "GETLASTDOCUMENT"))
     {
-        date_text(last_receipt, "%d%m%Y%H%M%S", text[0]);
+        date_text(last_receipt, DATE_FORMAT, text[0]);
         if (!receipt_count)
         {
             return NO_DATA;
@@ -575,7 +575,7 @@ EXPORT int PackAdjust8Num(int handle, int type, const char *description, int val
     for (vat_id = 1; vat_id <= 8; vat_id++)
     {
         sum += values[vat_id - 1];
-        valid &= !values[vat_id - 1] || vat_set[vat_id];
+        valid &= !values[vat_id - 1] || vat_rates[vat_id] >= 0;
     }
 
     return CALL(handle, add(valid, surcharge ? sum : -sum, surcharge ? 9 : 7, surcharge ? 11 : 9));
