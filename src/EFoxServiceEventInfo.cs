@@ -175,9 +175,9 @@ namespace Telbetec.FiscalPrinterComm
                 return success;
             }
 
-            // Any other type is a success only when it parses as 0 and the caller asked for the
-            // Fired kind.
-            success &= inspectionRequestType == 0 && getType == InspectionRequestType.Fired;
+            // Any other positive type, such as a control size event, keeps the raw strings; type 0
+            // is a success only when the caller asked for the Fired kind.
+            success &= inspectionRequestType > 0 || (inspectionRequestType == 0 && getType == InspectionRequestType.Fired);
 
             return success;
         }

@@ -30,8 +30,8 @@ namespace Telbetec.FiscalPrinterComm
         /// <summary>
         /// The response is tab-separated: creation time in DateTimeFormat, registration status,
         /// server error code, then message. Null or empty input gives null. An unparseable time
-        /// becomes null and unparseable numbers become 0. The status number is cast without
-        /// checking that it is a defined member.
+        /// becomes null, unparseable numbers become 0 and missing fields read the same, with a
+        /// null message. The status number is cast without checking that it is a defined member.
         /// </summary>
         internal static RegisteredDocumentInfo TryParse(string response)
         {
@@ -45,12 +45,15 @@ namespace Telbetec.FiscalPrinterComm
             var @params = response.Split('\t');
 
             var dateTimeString = VariantParse.TryParseDateTime(@params[index++], DateTimeFormat);
-            var serverStatus = (ServerRegistrationStatus)VariantParse.TryParseInt(@params[index++], 0);
-            var serverError = VariantParse.TryParseInt(@params[index++], 0);
+            VariantParse.TryGetValueFromArray(@params, index++, out string status);
+            VariantParse.TryGetValueFromArray(@params, index++, out string error);
+            VariantParse.TryGetValueFromArray(@params, index, out string message);
+            var serverStatus = (ServerRegistrationStatus)VariantParse.TryParseInt(status, 0);
+            var serverError = VariantParse.TryParseInt(error, 0);
 
             // Only the fourth field is kept, so a message containing a tab is cut at it and later
             // fields are ignored.
-            return new RegisteredDocumentInfo(dateTimeString, serverStatus, serverError, @params[index]);
+            return new RegisteredDocumentInfo(dateTimeString, serverStatus, serverError, message);
         }
     }
 }

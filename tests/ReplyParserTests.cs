@@ -51,7 +51,7 @@ namespace Telbetec.FiscalPrinterComm.Tests
             Assert.Equal(0, info.ServerErrorCode);
         }
 
-        /// <summary>A document keeps the fourth field as its message; what does not parse reads as null or 0.</summary>
+        /// <summary>A document keeps the fourth field as its message; what does not parse or is missing reads as null or 0.</summary>
         [Fact]
         public void RegisteredDocumentReadsWhatParses()
         {
@@ -61,9 +61,12 @@ namespace Telbetec.FiscalPrinterComm.Tests
             Assert.Equal(ServerRegistrationStatus.TimedOut, document.RegistrationStatus);
             Assert.Equal(0, document.ServerErrorCode);
             Assert.Equal("Timed", document.ServerErrorMessage);
+            document = RegisteredDocumentInfo.TryParse("14122026101500\t1");
+            Assert.Equal(ServerRegistrationStatus.Registered, document.RegistrationStatus);
+            Assert.Null(document.ServerErrorMessage);
         }
 
-        /// <summary>A service event fails on a missing field, a value that does not parse or a type not asked for.</summary>
+        /// <summary>A service event of any type succeeds with all its fields; it fails on a missing field, a value that does not parse or type 0 not asked for.</summary>
         [Fact]
         public void ServiceEventChecksTypeAndValues()
         {
@@ -80,8 +83,9 @@ namespace Telbetec.FiscalPrinterComm.Tests
             Assert.False(EFoxServiceEventInfo.TryParse("1\t10\t30\tBattery\t\t2", InspectionRequestType.LowBackupBatteryPower, out _));
             Assert.False(EFoxServiceEventInfo.TryParse("1\t10\t30\tBattery", InspectionRequestType.LowBackupBatteryPower, out _));
             Assert.False(EFoxServiceEventInfo.TryParse("0\t\t\t\t\t0", InspectionRequestType.LowBackupBatteryPower, out _));
-            Assert.False(EFoxServiceEventInfo.TryParse("3\t\t\t\t\t0", InspectionRequestType.Fired, out info));
-            Assert.Equal((InspectionRequestType)3, info.InspectionRequestType);
+            Assert.True(EFoxServiceEventInfo.TryParse("3\t120\t100\tControl\tOver the limit\t1", (InspectionRequestType)3, out info));
+            Assert.Equal("120", info.MonitoredValueString);
+            Assert.Equal("100", info.LimitValueString);
         }
 
         /// <summary>Firmware information needs four fields, and only "1" reads as yes.</summary>
