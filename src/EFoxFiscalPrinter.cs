@@ -330,7 +330,7 @@ namespace Telbetec.FiscalPrinterComm
         /// <returns>The date, or <b>null</b> when it was never set or could not be read.</returns>
         public DateTime? GetDate(EFoxDate date)
         {
-            return FiscalPrinter.TryParseDate(this.Query("GETDATE", EFoxFiscalPrinter.Number((int)date)), out var value) ? value : (DateTime?)null;
+            return VariantParse.TryParseDateTime(this.Query("GETDATE", EFoxFiscalPrinter.Number((int)date)), RegisteredDocumentInfo.DateTimeFormat);
         }
 
         /// <summary>Gets a counter of the printer.</summary>

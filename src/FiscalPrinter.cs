@@ -1,7 +1,6 @@
 namespace Telbetec.FiscalPrinterComm
 {
     using System;
-    using System.Globalization;
 
     /// <summary>
     /// Base class of the fiscal printers: the culture of the text sent to a printer and the reading
@@ -20,7 +19,9 @@ namespace Telbetec.FiscalPrinterComm
         /// <returns><b>true</b> if the text held a date; otherwise, <b>false</b>.</returns>
         internal static bool TryParseDate(string text, out DateTime value)
         {
-            return DateTime.TryParseExact(text, RegisteredDocumentInfo.DateTimeFormat, FiscalPrinter.Culture, DateTimeStyles.AssumeLocal, out value);
+            var date = VariantParse.TryParseDateTime(text, RegisteredDocumentInfo.DateTimeFormat);
+            value = date.GetValueOrDefault();
+            return date.HasValue;
         }
     }
 }
