@@ -23,7 +23,7 @@ namespace Telbetec.FiscalPrinterComm
             internal static extern int ConnectRS232(byte[] port, int speed, byte linkAddress);
             [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Interoperability", "CA1400:PInvokeEntryPointsShouldExist", Justification = "This is the correct name")]
             [DllImport("eKasaEFoxComm.dll", CallingConvention = CallingConvention.StdCall)]
-            internal static extern int ConnectTCP(byte[] szErrorText);
+            internal static extern int ConnectTCP(byte[] address);
 
             [DllImport("eKasaEFoxComm.dll", CallingConvention = CallingConvention.StdCall)]
             internal static extern int ConnectUSB(byte[] port);
@@ -36,7 +36,7 @@ namespace Telbetec.FiscalPrinterComm
             /// past the managed array.
             /// </summary>
             [DllImport("eKasaEFoxComm.dll", CallingConvention = CallingConvention.StdCall)]
-            internal static extern int GetErrorText(int handle, int languageCode, int hErrorCode, byte[] szErrorText, int nBufferLen);
+            internal static extern int GetErrorText(int handle, int languageCode, int errorCode, byte[] szErrorText, int nBufferLen);
 
             /// <summary>
             /// The same buffer rule applies here: nBufferLen must match or undercut the real length
