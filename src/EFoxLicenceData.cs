@@ -173,10 +173,7 @@ namespace Telbetec.FiscalPrinterComm
             dataValue.Index = index;
             dataValue.response = response;
             dataValue.hash = response.GetHashCode();
-            var data = response.Split(new char[]
-            {
-                '\t'
-            });
+            var data = response.Split('\t');
             // Exactly six tab-separated fields are required: index, name, start, end, cloud state
             // and active flag. Any other count leaves the value invalid.
             if (data.Length != 6)

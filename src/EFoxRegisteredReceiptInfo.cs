@@ -72,10 +72,7 @@ namespace Telbetec.FiscalPrinterComm
             }
 
             var num = 0;
-            var values = response.Split(new char[]
-            {
-                '\t'
-            });
+            var values = response.Split('\t');
             // A missing field gives false; the fields that are there are still read.
             bool success = VariantParse.TryGetValueFromArray(values, num++, out string created)
             & VariantParse.TryGetValueFromArray(values, num++, out string monthly)

@@ -118,10 +118,7 @@ namespace Telbetec.FiscalPrinterComm
         internal static bool TryParse(string response, InspectionRequestType getType, out EFoxServiceEventInfo serviceEventInfo)
         {
             serviceEventInfo = new EFoxServiceEventInfo();
-            var responseArray = response.Split(new char[]
-            {
-                '\t'
-            });
+            var responseArray = response.Split('\t');
             // This runs before the field reads below; its result is combined with theirs by &= so
             // that all properties are filled regardless.
             bool success = EFoxServiceEventInfo.TryParseInspectionRequestTypeAndValues(responseArray, getType, serviceEventInfo);

@@ -41,10 +41,7 @@ namespace Telbetec.FiscalPrinterComm
                 return false;
             }
 
-            var values = response.Split(new char[]
-            {
-                '\t'
-            });
+            var values = response.Split('\t');
 
             // TryParseFromArray is relied on for the bounds check, so values[0] exists whenever
             // this branch runs.

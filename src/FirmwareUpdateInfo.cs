@@ -63,7 +63,7 @@ namespace Telbetec.FiscalPrinterComm
                 return null;
             }
 
-            var values = response.Split(new char[] { '\t' });
+            var values = response.Split('\t');
             if(values.Length != ExpectedLength)
             {
                 return null;
