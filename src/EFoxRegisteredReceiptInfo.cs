@@ -71,12 +71,12 @@ namespace Telbetec.FiscalPrinterComm
                 return false;
             }
 
-            var num = 0;
+            var index = 0;
             var values = response.Split('\t');
             // A missing field gives false; the fields that are there are still read.
-            bool success = VariantParse.TryGetValueFromArray(values, num++, out string created)
-            & VariantParse.TryGetValueFromArray(values, num++, out string monthly)
-            & VariantParse.TryGetValueFromArray(values, num++, out string status);
+            bool success = VariantParse.TryGetValueFromArray(values, index++, out string created)
+            & VariantParse.TryGetValueFromArray(values, index++, out string monthly)
+            & VariantParse.TryGetValueFromArray(values, index++, out string status);
             DateTime? createdDateTime = VariantParse.TryParseDateTime(created, DateTimeFormat);
             // Unparseable numbers fall back to 0 and do not affect the returned success value.
             int monthlyNumber = VariantParse.TryParseInt(monthly, 0);
@@ -84,12 +84,12 @@ namespace Telbetec.FiscalPrinterComm
             // Non-short-circuit & runs all three lookups, so every out variable is assigned even
             // when an earlier field is missing.
             success &= 
-            VariantParse.TryGetValueFromArray(values, num++, out string uid) 
-            & VariantParse.TryGetValueFromArray(values, num++, out string okp) 
-            & VariantParse.TryGetValueFromArray(values, num++, out string pkp);
-            success &= VariantParse.TryGetValueFromArray(values, num++, out string errorCode);
+            VariantParse.TryGetValueFromArray(values, index++, out string uid) 
+            & VariantParse.TryGetValueFromArray(values, index++, out string okp) 
+            & VariantParse.TryGetValueFromArray(values, index++, out string pkp);
+            success &= VariantParse.TryGetValueFromArray(values, index++, out string errorCode);
             int serverErrorCode = VariantParse.TryParseInt(errorCode, 0);
-            success &= VariantParse.TryGetValueFromArray(values, num, out string serverErrorMessage);
+            success &= VariantParse.TryGetValueFromArray(values, index, out string serverErrorMessage);
             info = new EFoxRegisteredReceiptInfo(createdDateTime, monthlyNumber, registrationStatus, uid, okp, pkp, serverErrorCode, serverErrorMessage);
             return success;
         }

@@ -40,20 +40,19 @@ namespace Telbetec.FiscalPrinterComm
                 return null;
             }
 
-            const int startIndex = 0;
-            int index = startIndex;
-            var @params = response.Split('\t');
+            int index = 0;
+            var values = response.Split('\t');
 
-            var dateTimeString = VariantParse.TryParseDateTime(@params[index++], DateTimeFormat);
-            VariantParse.TryGetValueFromArray(@params, index++, out string status);
-            VariantParse.TryGetValueFromArray(@params, index++, out string error);
-            VariantParse.TryGetValueFromArray(@params, index, out string message);
+            var createdDateTime = VariantParse.TryParseDateTime(values[index++], DateTimeFormat);
+            VariantParse.TryGetValueFromArray(values, index++, out string status);
+            VariantParse.TryGetValueFromArray(values, index++, out string error);
+            VariantParse.TryGetValueFromArray(values, index, out string message);
             var serverStatus = (ServerRegistrationStatus)VariantParse.TryParseInt(status, 0);
             var serverError = VariantParse.TryParseInt(error, 0);
 
             // Only the fourth field is kept, so a message containing a tab is cut at it and later
             // fields are ignored.
-            return new RegisteredDocumentInfo(dateTimeString, serverStatus, serverError, message);
+            return new RegisteredDocumentInfo(createdDateTime, serverStatus, serverError, message);
         }
     }
 }
