@@ -27,7 +27,7 @@ namespace Telbetec.FiscalPrinterComm
         /// </summary>
         private const int minNameLength = 1;
 
-        private const int noTextAlowedMinimum = 0;
+        private const int noTextAllowedMinimum = 0;
 
         private string name;
 
@@ -145,7 +145,7 @@ namespace Telbetec.FiscalPrinterComm
 
             set
             {
-                if (!IsValidText(value, noTextAlowedMinimum, maxTextLength))
+                if (!IsValidText(value, noTextAllowedMinimum, maxTextLength))
                 {
                     throw new ArgumentOutOfRangeException(nameof(value));
                 }
@@ -164,7 +164,7 @@ namespace Telbetec.FiscalPrinterComm
 
             set
             {
-                if (!IsValidText(value, noTextAlowedMinimum, maxTextLength))
+                if (!IsValidText(value, noTextAllowedMinimum, maxTextLength))
                 {
                     throw new ArgumentOutOfRangeException(nameof(value));
                 }
@@ -245,7 +245,7 @@ namespace Telbetec.FiscalPrinterComm
             set
             {
                 // Up to three characters; null or empty clears the unit.
-                if (!IsValidText(value, noTextAlowedMinimum, maxUnitLength))
+                if (!IsValidText(value, noTextAllowedMinimum, maxUnitLength))
                 {
                     throw new ArgumentOutOfRangeException(nameof(value));
                 }

@@ -109,9 +109,9 @@ namespace Telbetec.FiscalPrinterComm
             // give 2.3.4.5.
             return new Version(
                 major: (int)(dwFileVersionMS >> 16),
-                minor: (int)((ushort)dwFileVersionMS),
+                minor: (ushort)dwFileVersionMS,
                 build: (int)(dwFileVersionLS >> 16),
-                revision: (int)((ushort)dwFileVersionLS));
+                revision: (ushort)dwFileVersionLS);
         }
 
         /// <summary>
