@@ -44,17 +44,17 @@ namespace Telbetec.FiscalPrinterComm
         {
             // Only number and date formats are overridden; every other format type falls back to
             // the invariant culture.
-            if (typeof(System.Globalization.NumberFormatInfo) == formatType)
+            if (typeof(NumberFormatInfo) == formatType)
             {
                 return EFoxCulture.Numbers;
             }
 
-            if (typeof(System.Globalization.DateTimeFormatInfo) == formatType)
+            if (typeof(DateTimeFormatInfo) == formatType)
             {
                 return EFoxCulture.DateTimeFormat;
             }
 
-            return System.Globalization.CultureInfo.InvariantCulture.GetFormat(formatType);
+            return CultureInfo.InvariantCulture.GetFormat(formatType);
         }
 
         /// <summary>
@@ -62,12 +62,12 @@ namespace Telbetec.FiscalPrinterComm
         /// </summary>
         /// <value>The culture numbers format information.</value>
         /// <see cref="System.Globalization.NumberFormatInfo"/>
-        public static System.Globalization.NumberFormatInfo Numbers
+        public static NumberFormatInfo Numbers
         {
             // This is one shared instance that every caller uses; changing any of its properties
             // changes all printer output.
             get;
-        } = new System.Globalization.NumberFormatInfo()
+        } = new NumberFormatInfo()
         {
             CurrencyDecimalDigits = EFoxCulture.StandardDecimalCount,
             CurrencyDecimalSeparator = ".",
@@ -76,7 +76,7 @@ namespace Telbetec.FiscalPrinterComm
             CurrencyNegativePattern = EFoxCulture.NegativeCurrencyPatternSignNumberNoSpaceCurrency,
             CurrencyPositivePattern = EFoxCulture.PositiveCurrencyPatternNumberNoSpaceCurrency,
             CurrencySymbol = "",
-            DigitSubstitution = System.Globalization.DigitShapes.None,
+            DigitSubstitution = DigitShapes.None,
             NaNSymbol = "NaN",
             NativeDigits = new[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" },
             NegativeInfinitySymbol = "-Infinity",
@@ -103,11 +103,11 @@ namespace Telbetec.FiscalPrinterComm
         /// </summary>
         /// <value>The date and time format information for the current culture.</value>
         /// <see cref="System.Globalization.DateTimeFormatInfo"/>
-        public static System.Globalization.DateTimeFormatInfo DateTimeFormat
+        public static DateTimeFormatInfo DateTimeFormat
         {
             // Unlike Numbers, this follows the machine's current culture, captured once on first
             // use of the class, so date text depends on the host's regional settings.
             get;
-        } = (System.Globalization.DateTimeFormatInfo)System.Globalization.CultureInfo.CurrentCulture.GetFormat(typeof(System.Globalization.DateTimeFormatInfo));
+        } = CultureInfo.CurrentCulture.DateTimeFormat;
     }
 }

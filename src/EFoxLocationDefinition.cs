@@ -84,7 +84,7 @@ namespace Telbetec.FiscalPrinterComm
                 // InvalidOperationException even for an over-long value.
                 if(LocationType != EFoxLocationType.Address)
                 {
-                    throw new System.InvalidOperationException("Building number can not be set for current location type");
+                    throw new InvalidOperationException("Building number can not be set for current location type");
                 }
 
                 if (!Validate(value, minimalLength: 1, maximalLength: 20, onlyNumbers: false))
@@ -164,7 +164,7 @@ namespace Telbetec.FiscalPrinterComm
 
                 if(LocationType != EFoxLocationType.Address)
                 {
-                    throw new System.InvalidOperationException("Postal code can not be set for current location type");
+                    throw new InvalidOperationException("Postal code can not be set for current location type");
                 }
 
                 if (!Validate(value, minimalLength: 5, maximalLength: 5, onlyNumbers: true))
@@ -199,7 +199,7 @@ namespace Telbetec.FiscalPrinterComm
 
                 if (LocationType != EFoxLocationType.Address)
                 {
-                    throw new System.InvalidOperationException("Property registration number can not be set for current location type");
+                    throw new InvalidOperationException("Property registration number can not be set for current location type");
                 }
 
                 // Accepts 1 to 999999999, the largest nine-digit number; zero and negative values

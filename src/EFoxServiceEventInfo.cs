@@ -35,7 +35,7 @@ namespace Telbetec.FiscalPrinterComm
         /// Gets the fiscal printer current time, when <see cref="InspectionRequestType"/> is set to <see cref="InspectionRequestType.ScheduledCheckup"/>;
         /// in other way - <b>null</b>.
         /// </summary>
-        public System.DateTime? CurrentTime
+        public DateTime? CurrentTime
         {
             get;
             private set;
@@ -105,7 +105,7 @@ namespace Telbetec.FiscalPrinterComm
         /// Gets time of control execution, when <see cref="InspectionRequestType"/> is set to <see cref="InspectionRequestType.ScheduledCheckup"/>;
         /// in other way - <b>null</b>.
         /// </summary>
-        public System.DateTime? ScheduledTime
+        public DateTime? ScheduledTime
         {
             get;
             private set;
