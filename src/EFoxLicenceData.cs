@@ -199,12 +199,12 @@ namespace Telbetec.FiscalPrinterComm
                 dataValue.valid = false;
             }
 
-            if (EFoxLicenceData.TryParseInt(data[5], out int isActive))
+            if (EFoxLicenceData.TryParseInt(data[5], out int activeValue))
             {
-                dataValue.Active = isActive == 1;
+                dataValue.Active = activeValue == 1;
                 // Only 0 or 1 count as valid; for example, 2 gives Active false and marks the
                 // record invalid.
-                dataValue.valid &= (isActive == 1 || isActive == 0);
+                dataValue.valid &= (activeValue == 1 || activeValue == 0);
             }
             else
             {

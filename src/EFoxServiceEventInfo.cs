@@ -115,13 +115,13 @@ namespace Telbetec.FiscalPrinterComm
         /// Expected fields are type, monitored value, limit, description, message and the fired
         /// flag. A null response throws in Split.
         /// </summary>
-        internal static bool TryParse(string response, InspectionRequestType getType, out EFoxServiceEventInfo serviceEventInfo)
+        internal static bool TryParse(string response, InspectionRequestType requestedType, out EFoxServiceEventInfo serviceEventInfo)
         {
             serviceEventInfo = new EFoxServiceEventInfo();
             var responseArray = response.Split('\t');
             // This runs before the field reads below; its result is combined with theirs by &= so
             // that all properties are filled regardless.
-            bool success = EFoxServiceEventInfo.TryParseInspectionRequestTypeAndValues(responseArray, getType, serviceEventInfo);
+            bool success = EFoxServiceEventInfo.TryParseInspectionRequestTypeAndValues(responseArray, requestedType, serviceEventInfo);
 
             success &= VariantParse.TryGetValueFromArray(responseArray, 3, out string description);
             success &= VariantParse.TryGetValueFromArray(responseArray, 4, out string message);
@@ -133,7 +133,7 @@ namespace Telbetec.FiscalPrinterComm
             return success;
         }
 
-        private static bool TryParseInspectionRequestTypeAndValues(string[] data, InspectionRequestType getType, EFoxServiceEventInfo serviceEventInfo)
+        private static bool TryParseInspectionRequestTypeAndValues(string[] data, InspectionRequestType requestedType, EFoxServiceEventInfo serviceEventInfo)
         {
             // The raw strings at positions 1 and 2 are stored for every type, including the
             // battery and checkup types that also parse them.
@@ -174,7 +174,7 @@ namespace Telbetec.FiscalPrinterComm
 
             // Any other positive type, such as a control size event, keeps the raw strings; type 0
             // is a success only when the caller asked for the Fired kind.
-            success &= inspectionRequestType > 0 || (inspectionRequestType == 0 && getType == InspectionRequestType.Fired);
+            success &= inspectionRequestType > InspectionRequestType.None || (inspectionRequestType == InspectionRequestType.None && requestedType == InspectionRequestType.Fired);
 
             return success;
         }

@@ -33,11 +33,11 @@ namespace Telbetec.FiscalPrinterComm
         /// <summary>
         /// Expects exactly two fields: the identifier, then the numeric state.
         /// </summary>
-        internal static bool TryParse(string response, out EFoxTransactionInfo state)
+        internal static bool TryParse(string response, out EFoxTransactionInfo info)
         {
             if (string.IsNullOrEmpty(response))
             {
-                state = null;
+                info = null;
                 return false;
             }
 
@@ -48,13 +48,13 @@ namespace Telbetec.FiscalPrinterComm
             if (VariantParse.TryParseFromArray(values, 1, out int? transactionState))
             {
                 // The state is cast without checking that it is a defined enum member.
-                state = new EFoxTransactionInfo((EFoxTransactionState)(int)transactionState, values[0]);
+                info = new EFoxTransactionInfo((EFoxTransactionState)(int)transactionState, values[0]);
                 // An object is still returned when extra fields are present, but the result is
                 // then false.
                 return values.Length == 2;
             }
 
-            state = null;
+            info = null;
             return false;
         }
     }
