@@ -225,7 +225,7 @@ namespace Telbetec.FiscalPrinterComm
                 // Checked by numeric span, not by defined members: any value from NotUsed to Beer
                 // passes, so a member of SpecialRegulationType is accepted only if its value falls
                 // inside that span.
-                if ((int)value < (int)SpecialRegulationType.NotUsed || (int)value > (int)SpecialRegulationType.Beer)
+                if (value < SpecialRegulationType.NotUsed || value > SpecialRegulationType.Beer)
                 {
                     throw new ArgumentOutOfRangeException(nameof(value));
                 }
