@@ -357,7 +357,7 @@ namespace Telbetec.FiscalPrinterComm
         /// <returns>The transaction, or <b>null</b>.</returns>
         public EFoxTransactionInfo GetTransactionState()
         {
-            return EFoxTransactionInfo.TryParse(this.Query("GETTRANSACTIONSTATE", null), out var state) ? state : null;
+            return EFoxTransactionInfo.TryParse(this.Query("GETTRANSACTIONSTATE", null), out var info) ? info : null;
         }
 
         /// <summary>Gets a licence of the printer.</summary>
