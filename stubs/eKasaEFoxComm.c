@@ -455,11 +455,12 @@ static int command(const char *name, char **fields, int count)
 
     if (!strcmp(name, "GETLASTRECEIPT") || !strcmp(name, "GETLASTDOCUMENT"))
     {
-        date_text(last_receipt, DATE_FORMAT, text[0]);
         if (!receipt_count)
         {
             return NO_DATA;
         }
+
+        date_text(last_receipt, DATE_FORMAT, text[0]);
 
         if (name[7] == 'D')
         {
